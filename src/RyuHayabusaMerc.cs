@@ -88,14 +88,14 @@ namespace RyuHayabusaMerc
                         // Indices 3 and 4 rely on the order of Mercenary's child renderers,
                         // including inactive ones; if that order changes, the wrong parts get
                         // replaced.
-                        defaultMaterial = RyuHayabusaMerc.MainAssetBundle.LoadAsset<Material>("RyuMat"),
+                        defaultMaterial = mat,
                         defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                         ignoreOverlays = false,
                         renderer = renderers[3]
                     },
                     new CharacterModel.RendererInfo()
                     {
-                        defaultMaterial = RyuHayabusaMerc.MainAssetBundle.LoadAsset<Material>("KatanaMat"),
+                        defaultMaterial = katanaMat,
                         defaultShadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On,
                         ignoreOverlays = false,
                         renderer = renderers[4]

@@ -69,7 +69,7 @@ namespace RoR2
         public static void Start()
         {
             var commando = Body("CommandoBody");
-            commando.AddComponent<CharacterModel>().baseRendererInfos = new[] { new CharacterModel.RendererInfo { defaultMaterial = new Material() } };
+            commando.AddComponent<CharacterModel>().baseRendererInfos = new[] { new CharacterModel.RendererInfo { defaultMaterial = new Material { name = "CommandoMat" } } };
             var merc = Body("MercBody");
             for (int i = 0; i < 5; i++) merc.AddComponent<Renderer>();
             merc.AddComponent<ModelSkinController>().skins = new[] { new SkinDef { name = "skinMercDefault", nameToken = "MERC_DEFAULT_SKIN_NAME" } };

@@ -27,7 +27,7 @@ public class PluginTests
         var skin = skins.Last();
         Assert.Equal(("RyuHayabusaMerc", "Ryu Hayabusa"), (skin.name, skin.nameToken));
         Assert.Equal([skins[0]], skin.baseSkins);
-        Assert.Equal([(renderers[3], "RyuMat"), (renderers[4], "KatanaMat")], skin.rendererInfos.Select(info => (info.renderer, info.defaultMaterial.name)));
+        Assert.Equal([(renderers[3], "CommandoMat"), (renderers[4], "CommandoMat")], skin.rendererInfos.Select(info => (info.renderer, info.defaultMaterial.name)));
         Assert.Equal([(renderers[3], "RyuMesh"), (renderers[4], "Katana")], skin.meshReplacements.Select(replacement => (replacement.renderer, replacement.mesh.name)));
         Assert.Same(skins, BodyCatalog.GetBodySkins(BodyCatalog.FindBodyIndex(merc)));
     }
